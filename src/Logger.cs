@@ -14,6 +14,12 @@ public class Logger : MonoBehaviour
     public bool DEBUG;
     [Range(0, 3)] public int priorityLevel;
 
+    // Priorities that callers pass to Log; HIGH is the top of priorityLevel's range.
+    public static class Debug_level
+    {
+        public const int HIGH = 3;
+    }
+
     void Awake()
     {
         DEBUG = false;

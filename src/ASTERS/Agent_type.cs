@@ -1,0 +1,7 @@
+namespace ASTERS
+{
+    public enum Agent_type
+    {
+        Shoot
+    }
+}

@@ -1,0 +1,6 @@
+namespace ASTERS
+{
+    public interface State_Interface
+    {
+    }
+}
