@@ -109,23 +109,25 @@ static class Program
     }
 
     /// <summary>
-    /// A corridor of five node triggers along x (Node0 to Node4, ten units each), exits at both
-    /// ends, objectives to the south, civilians spawned far to the north, the shooter in the middle
-    /// node, the Player south of node 1, a walker to the south, signs, and the egress server link.
+    /// A corridor of five node triggers along x at z = -12 (Node0 to Node4, ten units each), exits
+    /// in the end nodes, desks to the south-east as objectives, civilians spawned to the north who
+    /// are still on their way when the alarm sounds at 10 s, the shooter at the origin between them
+    /// and the corridor, the Player south of node 1, a walker far to the south, signs, and the
+    /// egress server link. Node triggers hang above y = 0, so sight lines at floor level pass under.
     /// </summary>
     static void Simulation()
     {
         Make("Logger", 0, 0, 0).AddComponent<Logger>();
-        Box(Make("Floor", 0, -0.5f, 0, "floor"), 80, 1, 100);
+        Box(Make("Floor", 0, -0.5f, 0, "floor"), 80, 1, 120);
 
         string[] rooms = { "west", "hall", "centre", "lobby", "east" };
         for (int i = 0; i < rooms.Length; i++)
-            Box(Make("Node" + i + "_" + rooms[i], -20 + 10 * i, 1.75f, 0, "node"), 10, 2.5f, 10, trigger: true);
-        Box(Make("Exit0_west", -20, 0, 0, "exit"), 2, 3, 2, trigger: true);
-        Box(Make("Exit4_east", 20, 0, 0, "exit"), 2, 3, 2, trigger: true);
+            Box(Make("Node" + i + "_" + rooms[i], -20 + 10 * i, 1.75f, -12, "node"), 10, 2.5f, 10, trigger: true);
+        Box(Make("Exit0_west", -20, 0, -12, "exit"), 2, 3, 2, trigger: true);
+        Box(Make("Exit4_east", 20, 0, -12, "exit"), 2, 3, 2, trigger: true);
 
         var objectives = new List<GameObject>();
-        foreach (var (name, x, z) in new[] { ("Desk A", -10f, -15f), ("Desk B", 10f, -15f), ("Desk C", 0f, -22f) })
+        foreach (var (name, x, z) in new[] { ("Desk A", 4f, -27f), ("Desk B", 12f, -27f), ("Desk C", 8f, -35f) })
         {
             var desk = Make(name, x, 0.5f, z);
             Box(desk, 4, 1, 4);
@@ -140,7 +142,7 @@ static class Program
         prefab.AddComponent<Civilian>();
         Make("Model", 0, 0, 0, parent: prefab.transform).AddComponent<Animator>();
         var spawner = Make("Spawner", 0, 0, 0).AddComponent<Spawner>();
-        spawner.spawningAreas = new List<BoxCollider> { Box(Make("Area north-west", -8, 20, 30), 10, 1, 8), Box(Make("Area north-east", 8, 20, 30), 10, 1, 8) };
+        spawner.spawningAreas = new List<BoxCollider> { Box(Make("Area north-west", -6, 20, 17), 10, 1, 6), Box(Make("Area north-east", 6, 20, 17), 10, 1, 6) };
         spawner.spawningAreasNumberOfSpwans = new List<int> { 6, 6 };
         spawner.civilianPrefabs = new List<GameObject> { prefab };
         spawner.civilianTransformParent = civilians.transform;
@@ -151,23 +153,23 @@ static class Program
         Box(shooter, 1, 2, 1, centerY: 1);
         shooter.AddComponent<Shooter>();
 
-        var player = Make("Player", -10, 0, -8);
+        var player = Make("Player", -10, 0, -20);
         player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
         player.AddComponent<ASTERS.Player>();
         player.AddComponent<MovePlayer>();
-        Make("Player camera", -10, 1.6f, -8, parent: player.transform).AddComponent<Camera>();
+        Make("Player camera", -10, 1.6f, -20, parent: player.transform).AddComponent<Camera>();
 
-        var walker = Make("Walker", 0, 0, -40);
+        var walker = Make("Walker", 0, 0, -50);
         var walkerAgent = walker.AddComponent<NavMeshAgent>();
         var controller = walker.AddComponent<PlayerController>();
         controller.agent = walkerAgent;
-        controller.cam = Make("Walker camera", 0, 3, -45).AddComponent<Camera>();
+        controller.cam = Make("Walker camera", 0, 3, -55).AddComponent<Camera>();
 
         var nodeSystem = Make("Node system", 0, 0, 0).AddComponent<NodeSystem>();
         Sign("Sign1_2_hall", SignController.SignType.HallSign, 1, 2, -10);
         Sign("Sign6_7_door", SignController.SignType.DoorSign, 6, 7, 0);
         Sign("Sign30_31_hall", SignController.SignType.HallSign, 30, 31, 10);
-        var tracker = Make("Node3_tracker", 10, 1.75f, 4);
+        var tracker = Make("Node3_tracker", 10, 1.75f, -8);
         Box(tracker, 10, 2.5f, 2, trigger: true);
         tracker.AddComponent<SignTracking>();
 
@@ -186,9 +188,9 @@ static class Program
 
     static void Sign(string name, SignController.SignType type, int from, int to, float x)
     {
-        var sign = Make(name, x, 2.5f, 5);
+        var sign = Make(name, x, 2.5f, -7);
         foreach (var side in new[] { "front", "back" })
-            Make(name + " " + side, x, 2.5f, 5, parent: sign.transform).AddComponent<Canvas>().gameObject.AddComponent<Image>();
+            Make(name + " " + side, x, 2.5f, -7, parent: sign.transform).AddComponent<Canvas>().gameObject.AddComponent<Image>();
         var controller = sign.AddComponent<SignController>();
         controller.signType = type;
         controller.fromInt = from;

@@ -66,7 +66,7 @@ namespace ASTERS
             {
                 if (Time.time > TriggerAfterTimeHasPassed)
                 {
-                    Manager.Instance.TriggerAvent = false;
+                    Manager.Instance.TriggerAvent = true;
                 }
                 Select_state();
                 yield return new WaitForSeconds(.2f);
@@ -89,7 +89,7 @@ namespace ASTERS
             {
                 if (!current_state.get_action().isRunning)
                 {
-                    StartCoroutine(wait_coroutine());
+                    StartCoroutine(current_state.getCoroutine());
                 }
             }
         }
