@@ -153,11 +153,11 @@ static class Program
         Box(shooter, 1, 2, 1, centerY: 1);
         shooter.AddComponent<Shooter>();
 
-        var player = Make("Player", -10, 0, -20);
+        var player = Make("Player", -10, 0, -24);
         player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
         player.AddComponent<ASTERS.Player>();
         player.AddComponent<MovePlayer>();
-        Make("Player camera", -10, 1.6f, -20, parent: player.transform).AddComponent<Camera>();
+        Make("Player camera", -10, 1.6f, -24, parent: player.transform).AddComponent<Camera>();
 
         var walker = Make("Walker", 0, 0, -50);
         var walkerAgent = walker.AddComponent<NavMeshAgent>();

@@ -26,10 +26,12 @@ namespace ASTERS.Tests
             Host.Reset();
         }
 
+        /// <summary>A script's exception, which the stand-in prints as Unity's console does, fails the test.</summary>
         public void Dispose()
         {
             Console.SetOut(console);
             Directory.SetCurrentDirectory(folder);
+            Assert.DoesNotContain("Exception: ", Printed);
         }
 
         protected string Printed => output.ToString();
