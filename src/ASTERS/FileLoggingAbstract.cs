@@ -16,6 +16,7 @@ namespace ASTERS
             {
                 path = Application.dataPath + "/Logs/log.ASTERS.test.txt";
                 sw = System.IO.File.CreateText(path);
+                sw.AutoFlush = true;
             }
         }
 
