@@ -167,7 +167,7 @@ static class Program
 
         var nodeSystem = Make("Node system", 0, 0, 0).AddComponent<NodeSystem>();
         Sign("Sign1_2_hall", SignController.SignType.HallSign, 1, 2, -10);
-        Sign("Sign6_7_door", SignController.SignType.DoorSign, 6, 7, 0);
+        Sign("Sign7_6_door", SignController.SignType.DoorSign, 7, 6, 0);
         Sign("Sign30_31_hall", SignController.SignType.HallSign, 30, 31, 10);
         var tracker = Make("Node3_tracker", 10, 1.75f, -8);
         Box(tracker, 10, 2.5f, 2, trigger: true);
