@@ -110,10 +110,11 @@ static class Program
 
     /// <summary>
     /// A corridor of five node triggers along x at z = -12 (Node0 to Node4, ten units each), exits
-    /// in the end nodes, desks to the south-east as objectives, civilians spawned to the north who
-    /// are still on their way when the alarm sounds at 10 s, the shooter at the origin between them
-    /// and the corridor, the Player south of node 1, a walker far to the south, signs, and the
-    /// egress server link. Node triggers hang above y = 0, so sight lines at floor level pass under.
+    /// in the end nodes, desks to the south-east as objectives, civilians spawned to the north (some
+    /// far) who are still on their way when the alarm sounds at 10 s, the shooter at the origin
+    /// between them and the corridor, the Player south of node 1, a walker far to the south, signs,
+    /// and the egress server link. Node triggers hang above y = 0, so sight lines at floor level
+    /// pass under them.
     /// </summary>
     static void Simulation()
     {
@@ -142,8 +143,8 @@ static class Program
         prefab.AddComponent<Civilian>();
         Make("Model", 0, 0, 0, parent: prefab.transform).AddComponent<Animator>();
         var spawner = Make("Spawner", 0, 0, 0).AddComponent<Spawner>();
-        spawner.spawningAreas = new List<BoxCollider> { Box(Make("Area north-west", -6, 20, 17), 10, 1, 6), Box(Make("Area north-east", 6, 20, 17), 10, 1, 6) };
-        spawner.spawningAreasNumberOfSpwans = new List<int> { 6, 6 };
+        spawner.spawningAreas = new List<BoxCollider> { Box(Make("Area north-west", -6, 20, 17), 10, 1, 6), Box(Make("Area north-east", 6, 20, 17), 10, 1, 6), Box(Make("Area far north", 0, 20, 45), 10, 1, 6) };
+        spawner.spawningAreasNumberOfSpwans = new List<int> { 6, 6, 4 };
         spawner.civilianPrefabs = new List<GameObject> { prefab };
         spawner.civilianTransformParent = civilians.transform;
 
