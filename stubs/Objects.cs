@@ -55,8 +55,6 @@ namespace UnityEngine
             Host.Register(this);
         }
 
-        public GameObject() : this("New Game Object") { }
-
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         /// <summary>Host: a prefab is kept inactive; an object made active wakes its scripts.</summary>
