@@ -77,6 +77,8 @@ static class Program
         {
             Console.WriteLine(g.name + " [" + g.tag + "] " + g.transform.position + ": "
                 + string.Join(", ", g.GetComponents<Component>().Select(c => c.GetType().Name)));
+            foreach (var agent in g.GetComponents<NavMeshAgent>())
+                Console.WriteLine("    destination: " + agent.destination);
             foreach (var image in g.GetComponents<Image>())
                 Console.WriteLine("    sprite: " + (image.sprite == null ? "none" : image.sprite.name));
             foreach (var text in g.GetComponents<TextMeshProUGUI>())
@@ -111,8 +113,8 @@ static class Program
     /// <summary>
     /// A corridor of five node triggers along x at z = -12 (Node0 to Node4, ten units each), exits
     /// in the end nodes, desks to the south-east as objectives, civilians spawned to the north (some
-    /// far) who are still on their way when the alarm sounds at 10 s, the shooter at the origin
-    /// between them and the corridor, the Player south of node 1, a walker far to the south, signs,
+    /// far to the north-west) who are still on their way when the alarm sounds at 10 s, the shooter
+    /// at the origin between them and the corridor, a wall that hides it from the far ones, the Player south of node 1, a walker far to the south, signs,
     /// and the egress server link. Node triggers hang above y = 0, so sight lines at floor level
     /// pass under them.
     /// </summary>
@@ -126,6 +128,8 @@ static class Program
             Box(Make("Node" + i + "_" + rooms[i], -20 + 10 * i, 1.75f, -12, "node"), 10, 2.5f, 10, trigger: true);
         Box(Make("Exit0_west", -20, 0, -12, "exit"), 2, 3, 2, trigger: true);
         Box(Make("Exit4_east", 20, 0, -12, "exit"), 2, 3, 2, trigger: true);
+
+        Box(Make("Wall", -4, 1, 12), 1, 4, 36);
 
         var objectives = new List<GameObject>();
         foreach (var (name, x, z) in new[] { ("Desk A", 4f, -27f), ("Desk B", 12f, -27f), ("Desk C", 8f, -35f) })
@@ -143,7 +147,7 @@ static class Program
         prefab.AddComponent<Civilian>();
         Make("Model", 0, 0, 0, parent: prefab.transform).AddComponent<Animator>();
         var spawner = Make("Spawner", 0, 0, 0).AddComponent<Spawner>();
-        spawner.spawningAreas = new List<BoxCollider> { Box(Make("Area north-west", -6, 20, 17), 10, 1, 6), Box(Make("Area north-east", 6, 20, 17), 10, 1, 6), Box(Make("Area far north", 0, 20, 45), 10, 1, 6) };
+        spawner.spawningAreas = new List<BoxCollider> { Box(Make("Area north-west", -6, 20, 17), 10, 1, 6), Box(Make("Area north-east", 6, 20, 17), 10, 1, 6), Box(Make("Area far north-west", -20, 20, 45), 10, 1, 6) };
         spawner.spawningAreasNumberOfSpwans = new List<int> { 6, 6, 4 };
         spawner.civilianPrefabs = new List<GameObject> { prefab };
         spawner.civilianTransformParent = civilians.transform;

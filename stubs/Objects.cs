@@ -42,7 +42,6 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool awake;
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
         public bool activeSelf { get; private set; } = true;

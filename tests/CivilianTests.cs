@@ -59,6 +59,19 @@ namespace ASTERS.Tests
         }
 
         [Fact]
+        public void WithTheFarthestSettingWalksToTheFartherExitWhichRemovesIt()
+        {
+            Build(new Vector3(0, 0, 50), false, false, Vector3.zero, new Vector3(-20, 0, 0), new Vector3(30, 0, 0));
+            Manager.Instance.findFarthestExit = true;
+            Host.Run(10.5f);
+            Assert.NotNull(civilian.GetComponent<Move_to_exit>());
+            Assert.Equal(new Vector3(30, 0, 0), Agent.destination);
+
+            Host.Run(10);
+            Assert.True(civilian == null);
+        }
+
+        [Fact]
         public void FleesAlongARouteAwayFromTheShooterOnceItIsInSight()
         {
             Build(new Vector3(-5, 0, 0), true, false, Vector3.zero, new Vector3(-8, 0, 0), new Vector3(20, 0, 0));
