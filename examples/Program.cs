@@ -114,9 +114,9 @@ static class Program
     /// A corridor of five node triggers along x at z = -12 (Node0 to Node4, ten units each), exits
     /// in the end nodes, desks to the south-east as objectives, civilians spawned to the north (some
     /// far to the north-west) who are still on their way when the alarm sounds at 10 s, the shooter
-    /// at the origin between them and the corridor, a wall that hides it from the far ones, the Player south of node 1, a walker far to the south, signs,
-    /// and the egress server link. Node triggers hang above y = 0, so sight lines at floor level
-    /// pass under them.
+    /// at the origin between them and the corridor, a wall that hides it from the far ones, the
+    /// Player south of node 1, a walker far to the south, signs, and the egress server link. Node
+    /// triggers hang above y = 0, so sight lines at floor level pass under them.
     /// </summary>
     static void Simulation()
     {
