@@ -1,10 +1,10 @@
 /*
- * Connects to a local TCP server, sends it the shooter's position on a timer, and turns each chunk
- * the server sends back into node pairs for the sign system. Start launches a retry coroutine. A
- * successful attempt starts two things: a background thread that opens the socket and reads from
- * it, and a main-thread coroutine that writes through the same socketConnection. The reader parses
- * every chunk line by line and assigns the valid pairs to the node system's NodePairList, whose
- * setter repaints the signs.
+ * Connects to a local TCP server, sends it the shooter's position on a timer, and turns each message
+ * the server sends back into node pairs for the sign system. Start launches a retry coroutine. An
+ * attempt that opens the socket starts two things: a background thread that reads from it, and a
+ * main-thread coroutine that writes through the same socketConnection. The reader parses every
+ * message line by line and keeps the valid pairs, and Update hands them, on the main thread, to the
+ * node system's NodePairList, whose setter repaints the signs.
  */
 using System;
 using System.Collections;
@@ -20,6 +20,8 @@ public class TCPClient : MonoBehaviour
 {
     private TcpClient socketConnection;
     private Thread clientReceiveThread;
+    // The last pairs that the reader thread received, until Update hands them on.
+    private List<int[]> receivedPairs;
     public Transform shooter;
 
     [Range(1 / 100f, 60)] public int secondsBetweenServerUpdateMessage = 1;
@@ -29,6 +31,15 @@ public class TCPClient : MonoBehaviour
     void Start()
     {
         StartCoroutine(AttemptToConnectToServer());
+    }
+
+    void Update()
+    {
+        List<int[]> pairs = Interlocked.Exchange(ref receivedPairs, null);
+        if (pairs != null)
+        {
+            ASTERS.Manager.Instance.nodeSystem.NodePairList = pairs;
+        }
     }
     /// <summary>
     /// Retries every secondsBetweenReconnectAttempt seconds until ConnectToTcpServer returns true;
@@ -49,11 +60,11 @@ public class TCPClient : MonoBehaviour
     /// </summary> 	
     private bool ConnectToTcpServer()
     {
-        // The result shows only whether the thread and coroutine started. The socket is opened
-        // later on the background thread, so a refused connection appears there as a logged
-        // SocketException, not as false here.
+        // The socket is opened here, so a refused connection is logged and gives false, and the
+        // attempt is made again.
         try
         {
+            socketConnection = new TcpClient("localhost", 8052);
             clientReceiveThread = new Thread(new ThreadStart(ListenForData));
             clientReceiveThread.IsBackground = true;
             clientReceiveThread.Start();
@@ -110,21 +121,32 @@ public class TCPClient : MonoBehaviour
     {
         try
         {
-            socketConnection = new TcpClient("localhost", 8052);
             Byte[] bytes = new Byte[1024];
-            while (true)
+            // Disposing the stream closes the socket, so the loop ends once the server has closed
+            // the connection.
+            while (socketConnection.Connected)
             {
                 // Get a stream object for reading 				
                 using (NetworkStream stream = socketConnection.GetStream())
                 {
                     int length;
+                    string pendingMessage = "";
                     // Read incomming stream into byte array. 					
                     while ((length = stream.Read(bytes, 0, bytes.Length)) != 0)
                     {
                         var incommingData = new byte[length];
                         Array.Copy(bytes, 0, incommingData, 0, length);
                         // Convert byte array to string message. 						
-                        string serverMessage = Encoding.ASCII.GetString(incommingData);
+                        string serverMessage = pendingMessage + Encoding.ASCII.GetString(incommingData);
+                        // A message can take several reads: while more has come, or its last line
+                        // is cut short, the text waits for the rest.
+                        string lastLine = Regex.Split(serverMessage, "\r\n|\r|\n").Last();
+                        if (stream.DataAvailable || (lastLine.Length > 0 && !lastLine.EndsWith(")")))
+                        {
+                            pendingMessage = serverMessage;
+                            continue;
+                        }
+                        pendingMessage = "";
 
                         List<EgressPath> paths = ParseAllPaths(serverMessage);
 
@@ -134,10 +156,10 @@ public class TCPClient : MonoBehaviour
                             // "(1,2)\r\n(x,3)" yields the single pair {1,2}.
                             List<int[]> pairs = paths.Where(path => path != null).Select(path => new[] { path.FromNode, path.ToNode }).ToList();
 
-                            // Assigning a whole new list, not adding to the old one, is what
-                            // refreshes the signs, since only the setter invokes the node system's
-                            // update event.
-                            ASTERS.Manager.Instance.nodeSystem.NodePairList = pairs;
+                            // Update assigns them as a whole new list, not adding to the old one,
+                            // which is what refreshes the signs, since only the setter invokes the
+                            // node system's update event.
+                            receivedPairs = pairs;
 
                             Logger.Instance.Log("ConnectedNodes", 1);
                             foreach (var pair in paths)
@@ -154,6 +176,10 @@ public class TCPClient : MonoBehaviour
         catch (SocketException socketException)
         {
             Logger.Instance.Err("Socket exception: " + socketException);
+        }
+        catch (System.IO.IOException ioException)
+        {
+            Logger.Instance.Err("Connection lost: " + ioException.Message);
         }
     }
 

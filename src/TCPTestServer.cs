@@ -49,24 +49,32 @@ public class TCPTestServer : MonoBehaviour
             Byte[] bytes = new Byte[1024];
             while (true)
             {
-                // When a client disconnects, the using block disposes it and the loop blocks in
-                // AcceptTcpClient for the next one, so only one client is served at a time.
-                using (connectedTcpClient = tcpListener.AcceptTcpClient())
+                // When a client disconnects, even abruptly, the using block disposes it and the
+                // loop blocks in AcceptTcpClient for the next one, so only one client is served at
+                // a time.
+                try
                 {
-                    // Get a stream object for reading 					
-                    using (NetworkStream stream = connectedTcpClient.GetStream())
+                    using (connectedTcpClient = tcpListener.AcceptTcpClient())
                     {
-                        int length;
-                        // Read incomming stream into byte array. 						
-                        while ((length = stream.Read(bytes, 0, bytes.Length)) != 0)
+                        // Get a stream object for reading 					
+                        using (NetworkStream stream = connectedTcpClient.GetStream())
                         {
-                            var incommingData = new byte[length];
-                            Array.Copy(bytes, 0, incommingData, 0, length);
-                            // Convert byte array to string message. 							
-                            string clientMessage = Encoding.ASCII.GetString(incommingData);
-                            Logger.Instance.Log("client message received as: " + clientMessage);
+                            int length;
+                            // Read incomming stream into byte array. 						
+                            while ((length = stream.Read(bytes, 0, bytes.Length)) != 0)
+                            {
+                                var incommingData = new byte[length];
+                                Array.Copy(bytes, 0, incommingData, 0, length);
+                                // Convert byte array to string message. 							
+                                string clientMessage = Encoding.ASCII.GetString(incommingData);
+                                Logger.Instance.Log("client message received as: " + clientMessage);
+                            }
                         }
                     }
+                }
+                catch (System.IO.IOException ioException)
+                {
+                    Logger.Instance.Warn("Client connection lost: " + ioException.Message);
                 }
             }
         }

@@ -79,8 +79,14 @@ namespace ASTERS.Tests
             Assert.Null(civilian.GetComponent<Flee_Danger>());
 
             Host.Run(0.5f);
-            Assert.NotNull(civilian.GetComponent<Flee_Danger>());
+            var flee = civilian.GetComponent<Flee_Danger>();
+            Assert.NotNull(flee);
             Assert.Equal(new Vector3(20, 0, 0), Agent.destination);
+
+            // Out of sight now, the shooter has been seen: the same Flee_Danger goes on.
+            Object.Destroy(Manager.Instance.shooter.GetComponent<BoxCollider>());
+            Host.Run(0.5f);
+            Assert.Same(flee, civilian.GetComponent<Flee_Danger>());
 
             Host.Run(10);
             Assert.True(civilian == null);
@@ -89,7 +95,7 @@ namespace ASTERS.Tests
         [Fact]
         public void WithTheSignsSettingGoesNodeToNodeAlongTheEscapePlan()
         {
-            Build(new Vector3(0, 0, 90), false, true, new Vector3(20, 0, 28), new Vector3(0, 0, 0), new Vector3(40, 0, 0));
+            Build(new Vector3(0, 0, 90), false, true, new Vector3(20, 0, 28), new Vector3(0, 0, 0), new Vector3(43, 0, 0));
             var targets = new List<Vector3>();
             for (int frame = 0; frame < 1500 && civilian != null; frame++)
             {
@@ -98,7 +104,29 @@ namespace ASTERS.Tests
             }
 
             Assert.True(civilian == null);
-            Assert.Equal(new[] { new Vector3(30, 1.75f, 0), new Vector3(40, 1.75f, 0) }, targets.GetRange(targets.Count - 2, 2));
+            Assert.Equal(new[] { new Vector3(30, 1.75f, 0), new Vector3(40, 1.75f, 0), new Vector3(43, 0, 0) }, targets.GetRange(targets.Count - 3, 3));
+        }
+
+        [Fact]
+        public void FindExitAndFleeDangerStateKeepTheirCourseWhenNoExitIsInSightOrAwayFromTheShooter()
+        {
+            Build(new Vector3(-10, 0, 50), true, false, new Vector3(0, 0, 5), new Vector3(-20, 0, 0), new Vector3(0, 0, -20));
+            Manager.Instance.Running = false;
+            Host.Frame();
+            var script = civilian.GetComponent<Civilian>();
+            var findExit = new State(new Find_Exit(Agent, civilian));
+
+            // The desk hides the south exit.
+            script.Start_c(findExit.getCoroutine());
+            Assert.Equal(new Vector3(-20, 0, 0), Agent.destination);
+
+            Manager.Instance.shooter.position = new Vector3(-10, 0, 2.5f);
+            script.Start_c(findExit.getCoroutine());
+            Manager.Instance.shooter.position = new Vector3(-5, 0, 0);
+            var flee = new State(new Flee_Danger_State(Agent, civilian));
+            script.Start_c(flee.getCoroutine());
+            script.Start_c(flee.getCoroutine());
+            Assert.Equal(new Vector3(-20, 0, 0), Agent.destination);
         }
 
         [Fact]

@@ -18,12 +18,16 @@ namespace ASTERS.Tests
         {
             FileLoggingAbstract.path = "";
             FileLoggingAbstract.NewFile = true;
+            Buffer.jobs = null;
             Scene(() =>
             {
                 Make("Logger", Vector3.zero).AddComponent<Logger>();
                 Box(Make("Node3_lobby", new Vector3(0, 1, 0), "node"), new Vector3(10, 2, 10), true);
                 Make("Player", new Vector3(1, 0, 2)).AddComponent<Player>();
-                Make("Manager", Vector3.zero).AddComponent<Manager>();
+                var shooter = Make("shooter", new Vector3(0, 0, 50), "shooter");
+                shooter.AddComponent<UnityEngine.AI.NavMeshAgent>();
+                shooter.AddComponent<Shooter>();
+                Make("Manager", Vector3.zero).AddComponent<Manager>().shooter = shooter.transform;
             });
 
             Host.Run(0.9f);
@@ -32,9 +36,11 @@ namespace ASTERS.Tests
             Host.Run(1.1f);
             var rows = Rows();
             Assert.StartsWith("agentId, CurrentPosition, CurrentNode", rows[0]);
-            Assert.InRange(rows.Length - 1, 18, 21);
-            Assert.StartsWith("1000, 1.9", rows[rows.Length - 1]);
-            Assert.Contains("(1; 0; 2) , 3,", rows[rows.Length - 1]);
+            Assert.InRange(rows.Count(r => r.StartsWith("1000, ")), 18, 21);
+            Assert.Equal(rows.Count(r => r.StartsWith("1000, ")), rows.Count(r => r.StartsWith("100, ")));
+            var last = rows.Last(r => r.StartsWith("1000, "));
+            Assert.StartsWith("1000, 1.9", last);
+            Assert.Contains("(1; 0; 2) , 3,", last);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace ASTERS
             Vector3 ogin_pos = origin.position;
             RaycastHit hit;
             if (Physics.Raycast(obj.transform.position, destination, out hit,
-                Vector3.Distance(ogin_pos, destination)))
+                destination.magnitude))
             {
                 Debug.DrawRay(obj.transform.position, destination, Color.red);
                 return true;
@@ -70,7 +70,7 @@ namespace ASTERS
             Vector3 ogin_pos = origin.position;
             RaycastHit hit;
             if (Physics.Raycast(obj.transform.position, destination, out hit,
-                Vector3.Distance(ogin_pos, destination)))
+                destination.magnitude))
             {
                 if (hit.collider.tag == s)
                 {

@@ -21,7 +21,8 @@ namespace ASTERS
             }
             
             count = 0;
-            jobs = new jobsQueue();
+            // One queue serves every agent's buffer, so a later buffer keeps what the others queued.
+            if (jobs == null) jobs = new jobsQueue();
             startBufferCorutine();
         }
 

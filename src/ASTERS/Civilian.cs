@@ -94,12 +94,13 @@ namespace ASTERS
 
         public void testState(){
             Debug.Log("Runnign civ test state");
-            States temp = check_state();
-                // If the state is the same and its action has finished, that action's coroutine is
-                // run again rather than rebuilt.
-                if((int)temp == current_state.Id && !current_state.get_action().isRunning)
+            // Once the shooter has been seen, Flee_Danger stays the chosen state.
+            States temp = seenShooter ? States.DANGER : check_state();
+                // If the state is the same, its action is kept, and once it has finished its
+                // coroutine is run again rather than rebuilt.
+                if((int)temp == current_state.Id)
                 {
-                    Start_c(current_state.get_action().get_coroutine());
+                    if(!current_state.get_action().isRunning) Start_c(current_state.get_action().get_coroutine());
                 }else if ((int)temp == 0 ||  seenShooter )
                 {
                     seenShooter = true;

@@ -26,8 +26,8 @@ namespace ASTERS
             {
                 if (NewFile)
                 {
-                    string columnHeaders = "agentId, CurrentPosition, CurrentNode";
-                    columnHeaders += "agentCurrntT.position, data.room, data.state";
+                    string columnHeaders = "agentId, CurrentPosition, CurrentNode, ";
+                    columnHeaders += "agentCurrntT.position, data.room, data.state, ";
                     columnHeaders += "shooterCount, agentCount" + Environment.NewLine;
                     try
                     {

@@ -35,6 +35,12 @@ public class Find_Exit : State_Abstract
         {
             isRunning = true;
             Exit = FindClosestexit();
+            if (Exit == null)
+            {
+                // No exit in sight: the agent keeps its course.
+                isRunning = false;
+                yield break;
+            }
             if ((Exit.transform.position.x > 3) && (Exit.transform.position.z > 3))
             {
                 move_player(Exit.transform.position / 3);
@@ -56,7 +62,7 @@ public class Find_Exit : State_Abstract
             Vector3 position = obj.transform.position;
             foreach (GameObject n in list_ex)
             {
-                bool o = Object_Detection_tag(obj.transform, n.transform.position, "exit");
+                bool o = Object_Detection_tag(obj.transform, n.transform.position - position, "exit");
                 Vector3 diff = n.transform.position - position;
                 float curDistance = diff.sqrMagnitude;
                 if (curDistance < dist & o)

@@ -111,7 +111,7 @@ namespace ASTERS
                         path);
                 pathc.import_path(path, pathc);
 
-                if (Vector3.Distance(obj.transform.position, Manager.Instance.shooter.position) < Vector3.Distance(pathc.list.head.next.point, Manager.Instance.shooter.position))
+                if (pathc.list.head != null && pathc.list.head.next != null && Vector3.Distance(obj.transform.position, Manager.Instance.shooter.position) < Vector3.Distance(pathc.list.head.next.point, Manager.Instance.shooter.position))
                 {
                     break;
                 }

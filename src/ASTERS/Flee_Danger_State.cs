@@ -59,7 +59,7 @@ namespace ASTERS{
                 NavMesh.CalculatePath(obj.transform.position, g.transform.position, -1, path);
                 import_path(path, pathc);
                 pathc.check_two_points_ahead();
-                if (Vector3.Distance(obj.transform.position, Manager.Instance.shooter.position) <
+                if (pathc.list.head != null && pathc.list.head.next != null && Vector3.Distance(obj.transform.position, Manager.Instance.shooter.position) <
                     Vector3.Distance(pathc.list.head.next.point, Manager.Instance.shooter.position)) {
                     break;
                 }
@@ -70,7 +70,7 @@ namespace ASTERS{
 
         public void move_next_node() {
 
-            if (pathc.list.head.next != null) {
+            if (pathc.list.head != null && pathc.list.head.next != null) {
                 Vector3 next_vec = pathc.get_next_node().point;
                 myNavMeshAgent.SetDestination(next_vec);
                 if (Vector3.Distance(obj.transform.position, next_vec) < 2 || obj.transform.position == next_vec) {

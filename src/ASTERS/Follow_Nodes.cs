@@ -121,6 +121,7 @@ namespace ASTERS
                         {
                             //set the closest exit as the target
                             targetNode = e;
+                            move_player(targetNode.transform.position);
                         }
                     }
                 }

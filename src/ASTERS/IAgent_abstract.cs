@@ -38,10 +38,9 @@ namespace ASTERS {
             Vector3 self = origin.position;
             RaycastHit hit;
 
-            // The ray starts at this object's position and uses destincation as its direction,
-            // limited to the distance from origin to destincation, and only the first hit's tag is
-            // tested.
-            if (Physics.Raycast(transform.position, target, out hit, Vector3.Distance(self, target)))
+            // The ray goes from origin toward destincation and stops there, and only the first
+            // hit's tag is tested.
+            if (Physics.Raycast(self, target - self, out hit, Vector3.Distance(self, target)))
             {
                 if (hit.collider.tag == s)
                 {

@@ -30,7 +30,7 @@ namespace ASTERS{
         }
 
         private bool is_moving(Vector3 prev, Vector3 newp) {
-            if (prev == newp) {
+            if (prev != newp) {
                 return true;
             }
 

@@ -80,6 +80,7 @@ namespace ASTERS{
                 //we need to find a new target object if the target has an invalid access path
                 target_obj = find_new_exit();
                 Logger.Instance.Log(target_obj, Logger.Debug_level.HIGH);
+                if (target_obj != null) NavMesh.CalculatePath(obj.transform.position, target_obj.transform.position, -1, path);
             }
 
 

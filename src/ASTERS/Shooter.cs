@@ -37,6 +37,8 @@ namespace ASTERS
         private void OnTriggerStay(Collider collision)
         {
 
+            // Only node triggers carry a node id in their names.
+            if (collision.tag != "node") return;
             int id = 0;
             if (!char.IsNumber(collision.name[5]))
             {
@@ -97,7 +99,7 @@ namespace ASTERS
         Transform set_random_spawn()
         {
             GameObject[] exit = Manager.Instance.list_of_exits;
-            int rnd = UnityEngine.Random.Range(0, exit.Length - 1);
+            int rnd = UnityEngine.Random.Range(0, exit.Length);
             return exit[rnd].transform;
         }
     }

@@ -67,8 +67,8 @@ namespace ASTERS {
 
             if (Manager.Instance.Running && Vector3.Distance(obj.transform.position, target_obj.transform.position) > 8) {
                 if (inRangeList.Count > 0) {
-                    foreach (GameObject g in inRangeList) {
-                        if (Object_Detection(obj.transform, g.transform.position)) {
+                    foreach (GameObject g in agent_list_by_distence) {
+                        if (Object_Detection(obj.transform, g.transform.position - obj.transform.position)) {
                             Debug.Log("Destroy");
                             Destroy(g);
                             break;

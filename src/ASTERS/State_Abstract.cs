@@ -36,7 +36,7 @@ namespace ASTERS {
             Vector3 destincation = raycastDir;
             Vector3 ogin_pos = origin.position;
             RaycastHit hit;
-            if (Physics.Raycast(obj.transform.position, destincation, out hit, Vector3.Distance(ogin_pos, destincation))) {
+            if (Physics.Raycast(ogin_pos, destincation, out hit, destincation.magnitude)) {
                 Debug.DrawRay(obj.transform.position, destincation, Color.red);
                 return true;
             }
@@ -50,7 +50,7 @@ namespace ASTERS {
             Vector3 destincation = raycastDir;
             Vector3 ogin_pos = origin.position;
             RaycastHit hit;
-            if (Physics.Raycast(obj.transform.position, destincation, out hit, distence)) {
+            if (Physics.Raycast(ogin_pos, destincation, out hit, distence)) {
                 Debug.DrawRay(obj.transform.position, destincation, Color.red);
                 return true;
             }
@@ -64,7 +64,7 @@ namespace ASTERS {
             Vector3 destincation = raycastDir;
             Vector3 ogin_pos = origin.position;
             RaycastHit hit;
-            if (Physics.Raycast(obj.transform.position, destincation, out hit, Vector3.Distance(ogin_pos, destincation))) {
+            if (Physics.Raycast(ogin_pos, destincation, out hit, destincation.magnitude)) {
                 if (hit.collider.tag == s) {
                     Debug.DrawRay(obj.transform.position, destincation, Color.green);
                     return true;

@@ -9,12 +9,12 @@ namespace ASTERS{
         path_controller path_c = new path_controller();
         bool started = false;
         NavMeshPath path;
-        private GameObject target_obj = GameObject.FindGameObjectWithTag("test_target");
+        private GameObject target_obj;
 
         public Test_moveing(NavMeshAgent n, GameObject g, NavMeshPath p) {
             myNavMeshAgent = n;
             obj = g;
-            path = new NavMeshPath();
+            path = p;
             started = false;
         }
 
@@ -65,6 +65,8 @@ namespace ASTERS{
         }
 
         void on_start_up() {
+            // The scene is searched here, on the first run, as Unity refuses it while the object is built.
+            if (target_obj == null) target_obj = GameObject.FindGameObjectWithTag("test_target");
             NavMesh.CalculatePath(obj.transform.position, target_obj.transform.position, -1, path);
             import_path(path, path_c);
             path_c.check_two_points_ahead();

@@ -137,14 +137,15 @@ using ASTERS_Unity;
              count++;
              }else
              {
-                 t+= "\n";
-                 count = 0;
+                 t+= "\n" + string.Format("K{0},V{1} ", pair.Key, pair.Value);
+                 count = 1;
              }
 
          }
 
          Debug.Log(t);
          t = "";
+         count = 0;
          foreach(var pair in NodesDict)
          {
              if(count < 10)
@@ -153,8 +154,8 @@ using ASTERS_Unity;
              count++;
              }else
              {
-                 t+= "\n";
-                 count = 0;
+                 t+= "\n" + string.Format("K{0},V{1} ", pair.Key, pair.Value);
+                 count = 1;
              }
 
          }

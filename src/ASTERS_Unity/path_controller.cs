@@ -51,6 +51,7 @@ namespace ASTERS_Unity{
         public void reset() {
             list.head = null;
             list.tail = null;
+            list.size = 0;
         }
 
         /// <summary>
