@@ -19,8 +19,7 @@ namespace ASTERS
     public class Civilian : IAgent_abstract
     {
         /// <summary>
-        /// The numeric values matter, because state ids are compared through int casts, DANGER is
-        /// tested as 0 and Start uses 5 for OBJECTIVE.
+        /// A State's id is one of these values, cast to int, and is compared through int casts.
         /// </summary>
         public enum States
         {
@@ -52,8 +51,8 @@ namespace ASTERS
             controller = new State_Controller();
             Manager.Instance.data.increase_civ_count();
             current_path = new ASTERS_Unity.path_controller();
-            // Id 5 equals States.OBJECTIVE, so the first check finds a matching state.
-            current_state = new State(Move_To_Objective.create_Move_To_Objective(agent, this.gameObject),5);
+            // Starting as OBJECTIVE, the first check finds a matching state.
+            current_state = new State(Move_To_Objective.create_Move_To_Objective(agent, this.gameObject),(int)States.OBJECTIVE);
             isRunning = false;
            StartCoroutine(Select_State_coroutine());
         }
@@ -86,7 +85,7 @@ namespace ASTERS
             }
         }
 
-         public void tttState() {
+         public void runCurrentState() {
             if(!current_state.get_action().isRunning) {
                 StartCoroutine(current_state.getCoroutine());
             }
@@ -101,14 +100,14 @@ namespace ASTERS
                 if((int)temp == current_state.Id)
                 {
                     if(!current_state.get_action().isRunning) Start_c(current_state.get_action().get_coroutine());
-                }else if ((int)temp == 0 ||  seenShooter )
+                }else if (temp == States.DANGER ||  seenShooter )
                 {
                     seenShooter = true;
                     try{
                     Destroy(current_state._currentScript);
                     }catch(Exception e){}
                     
-                    current_state.set_state(Flee_Danger.Create_Flee_Danger(agent, this.gameObject, current_path),0);
+                    current_state.set_state(Flee_Danger.Create_Flee_Danger(agent, this.gameObject, current_path),(int)States.DANGER);
                     StartCoroutine(current_state.getCoroutine());
                 }else if (temp == States.OBJECTIVE){
                 try{
@@ -160,20 +159,20 @@ namespace ASTERS
         }
 
         /// <summary>
-        /// Another selector that works on the State passed in: danger builds Flee_Danger_State with
-        /// id 0, and any other case that does not match seeks the closest of the manager's exits
-        /// with id 1.
+        /// Another selector that works on the State passed in: danger builds Flee_Danger_State as
+        /// DANGER, and any other case that does not match seeks the closest of the manager's exits
+        /// as SEEK_EXIT.
         /// </summary>
         public void Select_state(State current_state) {
          States temp = check_state();
             if(current_state.Id == (int)temp && !current_state.get_action().isRunning)
             {
                 Start_c(current_state.get_action().get_coroutine());
-            }else if( (int)temp == 0 ) {
-                current_state.set_state(new Flee_Danger_State(agent, this.gameObject, current_path),0);
+            }else if( temp == States.DANGER ) {
+                current_state.set_state(new Flee_Danger_State(agent, this.gameObject, current_path),(int)States.DANGER);
             }else {
                 current_state.set_state(new Seek_Target_Object_Position(agent,
-            this.gameObject, find_closest_exit(Manager.Instance.list_of_exits), current_path),1);
+            this.gameObject, find_closest_exit(Manager.Instance.list_of_exits), current_path),(int)States.SEEK_EXIT);
             }
             
         }
