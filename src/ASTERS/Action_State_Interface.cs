@@ -20,13 +20,11 @@ namespace ASTERS
         //searching different locations possible
         ///this is a method used to determine if we hit something or not
         public bool Object_Detection(Transform origin,
-            Vector3 destincation) //Is there something infront of us relative to origin
+            Vector3 destination) //Is there something infront of us relative to origin
         {
             //instead of using destination being the point on
             //the other side of the prosposed object
             //it can now be used to actually send the checks in a particular direction
-            Vector3 destination = destincation;
-            Vector3 ogin_pos = origin.position;
             RaycastHit hit;
             if (Physics.Raycast(obj.transform.position, destination, out hit,
                 destination.magnitude))
@@ -41,13 +39,11 @@ namespace ASTERS
             }
         }
 
-        public bool Object_Detection(Transform origin, Vector3 destincation, int distence)
+        public bool Object_Detection(Transform origin, Vector3 destination, int distence)
         {
             //instead of using destination being the point on
             //the other side of the prosposed object
             //it can now be used to actually send the checks in a particular direction
-            Vector3 destination = destincation;
-            Vector3 ogin_pos = origin.position;
             RaycastHit hit;
             if (Physics.Raycast(obj.transform.position, destination, out hit, distence))
             {
@@ -61,13 +57,11 @@ namespace ASTERS
             }
         }
 
-        public bool Object_Detection_tag(Transform origin, Vector3 destincation, string s)
+        public bool Object_Detection_tag(Transform origin, Vector3 destination, string s)
         {
             //instead of using destination being the point on
             //the other side of the prosposed object
             //it can now be used to actually send the checks in a particular direction
-            Vector3 destination = destincation;
-            Vector3 ogin_pos = origin.position;
             RaycastHit hit;
             if (Physics.Raycast(obj.transform.position, destination, out hit,
                 destination.magnitude))

@@ -32,13 +32,12 @@ namespace ASTERS {
             StopAllCoroutines();
         }
 
-        public bool Object_Detection_tag(Transform origin, Vector3 destincation, string s)
+        public bool Object_Detection_tag(Transform origin, Vector3 target, string s)
         {
-            Vector3 target = destincation;
             Vector3 self = origin.position;
             RaycastHit hit;
 
-            // The ray goes from origin toward destincation and stops there, and only the first
+            // The ray goes from origin toward target and stops there, and only the first
             // hit's tag is tested.
             if (Physics.Raycast(self, target - self, out hit, Vector3.Distance(self, target)))
             {

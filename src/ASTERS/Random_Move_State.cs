@@ -37,9 +37,8 @@ namespace ASTERS{
             return false;
         }
 
-        public float Check_for_object_infront(Transform origin, Vector3 destincation, int distance) {
-            Vector3 destination = destincation;
-            Vector3 ogin_pos = origin.position;
+        public float Check_for_object_infront(Transform origin, Vector3 destination, int distance) {
+            Vector3 origin_pos = origin.position;
             RaycastHit hit;
 
 
@@ -51,7 +50,7 @@ namespace ASTERS{
 
             if (Physics.Raycast(obj.transform.position, destination, out hit, distance)) {
                 Debug.DrawRay(obj.transform.position, destination, Color.red);
-                return Vector3.Distance(hit.transform.position, ogin_pos);
+                return Vector3.Distance(hit.transform.position, origin_pos);
             }
             else {
                 Debug.DrawRay(obj.transform.position, destination, Color.green);

@@ -33,49 +33,43 @@ namespace ASTERS {
         }
 
         public bool Object_Detection(Transform origin, Vector3 raycastDir) {
-            Vector3 destincation = raycastDir;
-            Vector3 ogin_pos = origin.position;
             RaycastHit hit;
-            if (Physics.Raycast(ogin_pos, destincation, out hit, destincation.magnitude)) {
-                Debug.DrawRay(obj.transform.position, destincation, Color.red);
+            if (Physics.Raycast(origin.position, raycastDir, out hit, raycastDir.magnitude)) {
+                Debug.DrawRay(obj.transform.position, raycastDir, Color.red);
                 return true;
             }
             else {
-                Debug.DrawRay(obj.transform.position, destincation, Color.green);
+                Debug.DrawRay(obj.transform.position, raycastDir, Color.green);
                 return false;
             }
         }
 
         public bool Object_Detection(Transform origin, Vector3 raycastDir, int distence) {
-            Vector3 destincation = raycastDir;
-            Vector3 ogin_pos = origin.position;
             RaycastHit hit;
-            if (Physics.Raycast(ogin_pos, destincation, out hit, distence)) {
-                Debug.DrawRay(obj.transform.position, destincation, Color.red);
+            if (Physics.Raycast(origin.position, raycastDir, out hit, distence)) {
+                Debug.DrawRay(obj.transform.position, raycastDir, Color.red);
                 return true;
             }
             else {
-                Debug.DrawRay(obj.transform.position, destincation, Color.green);
+                Debug.DrawRay(obj.transform.position, raycastDir, Color.green);
                 return false;
             }
         }
 
         public bool Object_Detection_tag(Transform origin, Vector3 raycastDir, string s) {
-            Vector3 destincation = raycastDir;
-            Vector3 ogin_pos = origin.position;
             RaycastHit hit;
-            if (Physics.Raycast(ogin_pos, destincation, out hit, destincation.magnitude)) {
+            if (Physics.Raycast(origin.position, raycastDir, out hit, raycastDir.magnitude)) {
                 if (hit.collider.tag == s) {
-                    Debug.DrawRay(obj.transform.position, destincation, Color.green);
+                    Debug.DrawRay(obj.transform.position, raycastDir, Color.green);
                     return true;
                 }
                 else {
-                    Debug.DrawRay(obj.transform.position, destincation, Color.red);
+                    Debug.DrawRay(obj.transform.position, raycastDir, Color.red);
                     return false;
                 }
             }
             else {
-                Debug.DrawRay(obj.transform.position, destincation, Color.red);
+                Debug.DrawRay(obj.transform.position, raycastDir, Color.red);
                 return false;
             }
         }
