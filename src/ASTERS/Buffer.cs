@@ -69,8 +69,7 @@ namespace ASTERS
             printIsRunning = true;
             while (Time.time > 1 && System.IO.File.Exists(path) && jobs.count() != 0)
             {
-                DataUnitAbstract temp = removeJobs();
-                printToFile(Manager.Instance.data.Shooter_count, Manager.Instance.data.Agent_count, temp); 
+                printToFile(Manager.Instance.data.Shooter_count, Manager.Instance.data.Agent_count, removeJobs());
             }
             printIsRunning = false;
             yield return null;

@@ -24,8 +24,7 @@ namespace ASTERS
         /// <returns></returns>
         public dataAgentContainer buildCivDataunit()
         {
-            dataAgentContainer a = dataContainer.copy();
-            return a;
+            return dataContainer.copy();
         }
 
         public dataAgentContainer getData()

@@ -17,8 +17,7 @@ namespace ASTERS
 
         public override string ToString()
         {
-            string tasks        = "";
-            tasks               += 
+            return
                 data.agentId.ToString() + ", " +
                 data.currentTime.ToString() + ", " +
                 agentTransform.ToStringTemp()+ ", " +
@@ -26,7 +25,6 @@ namespace ASTERS
                 data.seeShooter.ToString() + ", " +
                 data.timeInNodeWithShooter + ", " +
                 data.egressState;
-            return tasks;
         }
 
         public string positionToString(Vector3 v)

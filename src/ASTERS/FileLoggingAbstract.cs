@@ -40,8 +40,7 @@ namespace ASTERS
                     NewFile = false;
                 }
 
-                string taskLine = "";
-                taskLine = unit.ToString() + ", " + Shooter_count + ", " + Agent_count + Environment.NewLine;
+                string taskLine = unit.ToString() + ", " + Shooter_count + ", " + Agent_count + Environment.NewLine;
                 try
                 {
                     sw.WriteLine(taskLine);

@@ -32,8 +32,7 @@ namespace ASTERS
 
         public string ToStringTemp()
         {
-            string output = "(" + position.x + "; " + position.y + "; " + position.z + ") , " + node;
-            return output;
+            return "(" + position.x + "; " + position.y + "; " + position.z + ") , " + node;
         }
     }
 }
