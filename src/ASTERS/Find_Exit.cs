@@ -58,21 +58,21 @@ public class Find_Exit : State_Abstract
         public GameObject FindClosestexit()
         {
             float dist = Mathf.Infinity;
-            GameObject t = null;
+            GameObject closest = null;
             Vector3 position = obj.transform.position;
             foreach (GameObject n in list_ex)
             {
-                bool o = Object_Detection_tag(obj.transform, n.transform.position - position, "exit");
+                bool inSight = Object_Detection_tag(obj.transform, n.transform.position - position, "exit");
                 Vector3 diff = n.transform.position - position;
                 float curDistance = diff.sqrMagnitude;
-                if (curDistance < dist & o)
+                if (curDistance < dist & inSight)
                 {
-                    t = n;
+                    closest = n;
                     dist = curDistance;
                 }
             }
 
-            return t;
+            return closest;
         }
 
         public override IEnumerator _coroutine()

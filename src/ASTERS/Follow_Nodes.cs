@@ -138,18 +138,17 @@ namespace ASTERS
         /// <returns></returns>
         private GameObject findClosestExit()
         {
-            GameObject[] array = Manager.Instance.list_of_exits;
             GameObject closest = null;
             float distance = 1;
-            bool t = true;
-            foreach (GameObject go in array)
+            bool first = true;
+            foreach (GameObject go in Manager.Instance.list_of_exits)
             {
                 float curDistance = Vector3.Distance(go.transform.position, obj.transform.position);
-                if (t)
+                if (first)
                 {
                     closest = go;
                     distance = curDistance;
-                    t = false;
+                    first = false;
                 }
                 else if (curDistance < distance)
                 {

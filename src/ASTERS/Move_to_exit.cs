@@ -126,8 +126,7 @@ namespace ASTERS
             Vector3 currentPos = obj.transform.position;
             foreach (GameObject exit in list_ex)
             {
-                Vector3 lenghttmp = exit.transform.position - currentPos;
-                float len = lenghttmp.sqrMagnitude;
+                float len = (exit.transform.position - currentPos).sqrMagnitude;
 
                 if (len > farthest)
                 {
@@ -151,8 +150,7 @@ namespace ASTERS
             Vector3 currentPos = obj.transform.position;
             foreach (GameObject exit in list_ex)
             {
-                Vector3 lenghttmp = exit.transform.position - currentPos;
-                float len = lenghttmp.sqrMagnitude;
+                float len = (exit.transform.position - currentPos).sqrMagnitude;
                 if (len < closest)
                 {
                     target = exit;
