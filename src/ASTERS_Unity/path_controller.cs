@@ -140,12 +140,12 @@ namespace ASTERS_Unity{
         }
         public string printlist() {
             string str = ""; 
-            Node agent = list.head;
-            if(agent == null){
+            Node node = list.head;
+            if(node == null){
             Debug.Log("list is null");}
-            while (agent != null){
-                str = str + agent.point + ", ";
-                agent = agent.next;
+            while (node != null){
+                str = str + node.point + ", ";
+                node = node.next;
             }
             return str;
 
@@ -177,14 +177,14 @@ namespace ASTERS_Unity{
             if(list.head != null) {
             Debug.Log("drawing");
 
-                Node agent = list.head;
-                DebugDrawColoredRectangle(agent.point, 1, Color.blue);
-                Debug.DrawLine(obj.transform.position, agent.point, Color.black);
-                while (agent.next != null)
+                Node node = list.head;
+                DebugDrawColoredRectangle(node.point, 1, Color.blue);
+                Debug.DrawLine(obj.transform.position, node.point, Color.black);
+                while (node.next != null)
                 {
-                    DebugDrawColoredRectangle(agent.next.point, 0.25f, Color.yellow);
-                    Debug.DrawLine(agent.point, agent.next.point, Color.black);
-                    agent = agent.next;
+                    DebugDrawColoredRectangle(node.next.point, 0.25f, Color.yellow);
+                    Debug.DrawLine(node.point, node.next.point, Color.black);
+                    node = node.next;
                 }
 
             }
@@ -195,14 +195,14 @@ namespace ASTERS_Unity{
          public void Drawlist(GameObject obj, Color color) {
                         if (list.head != null) {
 
-                Node agent = list.head;
-                DebugDrawColoredRectangle(agent.point, 1, Color.blue);
-                Debug.DrawLine(obj.transform.position, agent.point, color);
-                while (agent.next != null)
+                Node node = list.head;
+                DebugDrawColoredRectangle(node.point, 1, Color.blue);
+                Debug.DrawLine(obj.transform.position, node.point, color);
+                while (node.next != null)
                 {
-                    DebugDrawColoredRectangle(agent.next.point, 0.2f, Color.yellow);
-                    Debug.DrawLine(agent.point, agent.next.point, color);
-                    agent = agent.next;
+                    DebugDrawColoredRectangle(node.next.point, 0.2f, Color.yellow);
+                    Debug.DrawLine(node.point, node.next.point, color);
+                    node = node.next;
                 }
 
             }
