@@ -44,13 +44,13 @@ using ASTERS_Unity;
         private void postProccessing(List<int[]> data){
             NodesDict = new Dictionary<int, GameObject>();
             GameObject[] results = GameObject.FindGameObjectsWithTag("node");
-            // The id comes from the digits at name indexes 4 and 5, each minus 48 to get its
-            // value: '7' followed by a letter gives 7, and '1' followed by '2' gives 12.
+            // The id comes from the digits at name indexes 4 and 5: '7' followed by a letter gives
+            // 7, and '1' followed by '2' gives 12.
             foreach (GameObject result in results) {
-                    if (!(char.IsNumber((result.name)[5]))){
-                        NodesDict[result.name[4]-48] = result;
+                    if (!char.IsNumber(result.name[5])){
+                        NodesDict[result.name[4] - '0'] = result;
                     }else{
-                        NodesDict[((result.name[4]-48)*10) + (result.name[5]-48)] = result;
+                        NodesDict[(result.name[4] - '0') * 10 + (result.name[5] - '0')] = result;
                     }
 
                 }
@@ -110,7 +110,7 @@ using ASTERS_Unity;
          private int[,] createKeyLookUp(List<int[]> data, int size){
              // Cell (i, j) holds cantorPairing(i, j), so lookups index the array instead of
              // recomputing the pair.
-             int[,] lookUp = new int[(size), (size)];
+             int[,] lookUp = new int[size, size];
             for(int i = 0; i < size; i++){
                 for(int j = 0; j < size; j++){ 
                         lookUp[i, j] = cantorPairing(i,j);
